@@ -28,11 +28,11 @@ namespace ElementalWizard
         private bool currentlysaving = false;
         private bool readytobuy;
         private StorageDevice userStorageDevice;
-        public enum MonsterType { Wonder, Dragon, Warlock }
+        public enum MonsterType { Skeleton, RedZombie, GreenZombie, LavaTroll, Mummy, Orc, Ogre, Troll, Devil, Dragon, Wonder, Warlock }
         private MonsterType mMonsterType;
         private bool bStartGame = false;
         public enum State { Walking, Coughing, Dying }
-        public enum CurrentGameState { Start, Running, NewLevel, Upgrade, GameOver };
+        public enum CurrentGameState { Start, Running, NewLevel, Upgrade, GameOver, Menu, Buy, EndofTrial, Instructions, HighScore, Options, Credits, WizardDead, Paused, Shop, ExitShop, ExitPause };
         private State mCurrentState = State.Walking;
         private CurrentGameState mCurrentGameState = CurrentGameState.Running;
         private string[] CurrentMenuSelection = new string[] { ">", "", "", "", "", "" };
