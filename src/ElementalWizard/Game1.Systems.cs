@@ -178,13 +178,13 @@ namespace ElementalWizard
 
                 mScores = new TopScoreListContainer(1, 1000);
                 TopScoreEntry dummyEntry = new TopScoreEntry("Alex", 100000);
-                mScores.addEntry(1, dummyEntry, mSyncManager);
+                mScores.addEntry(0, dummyEntry, mSyncManager);
                 dummyEntry = new TopScoreEntry("Sam", 80000);
-                mScores.addEntry(1, dummyEntry, mSyncManager);
+                mScores.addEntry(0, dummyEntry, mSyncManager);
                 dummyEntry = new TopScoreEntry("Robin", 70000);
-                mScores.addEntry(1, dummyEntry, mSyncManager);
+                mScores.addEntry(0, dummyEntry, mSyncManager);
                 dummyEntry = new TopScoreEntry("Casey", 50000);
-                mScores.addEntry(1, dummyEntry, mSyncManager);
+                mScores.addEntry(0, dummyEntry, mSyncManager);
                 
                 stream = container.OpenFile(filename, FileMode.Open);
                 BinaryWriter bw = new BinaryWriter(stream);

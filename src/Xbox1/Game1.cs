@@ -447,7 +447,7 @@ namespace ElementalWizard
                             {
                                 currentlysaving = true;
                                 TopScoreEntry newEntry = new TopScoreEntry(playername, score);
-                                mScores.addEntry(1, newEntry, mSyncManager);
+                                mScores.addEntry(0, newEntry, mSyncManager);
                                 if (!Guide.IsTrialMode)
                                 {
                                     DoSave(userStorageDevice);
