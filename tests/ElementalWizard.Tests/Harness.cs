@@ -146,9 +146,19 @@ namespace ElementalWizard.Tests
                 .WaitUntil(() => !IsDown(button));
         }
 
+        // Moves a stick or trigger fully (or back to rest) and waits until the game has read it.
         public Script Hold(int axis, short value)
         {
-            return Do(() => Pad.Axis(axis, value)).Frames(3);
+            float expected = value == 0 ? 0 : value > 0 ? 1 : -1;
+            if (axis == Pad.LeftY || axis == Pad.RightY)
+            {
+                expected = -expected;
+            }
+            else if (axis >= Pad.LeftTrigger)
+            {
+                expected = value == short.MaxValue ? 1 : 0;
+            }
+            return Do(() => Pad.Axis(axis, value)).WaitUntil(() => AxisRead(axis) == expected);
         }
 
         public Script Trigger(int axis)
@@ -256,6 +266,13 @@ namespace ElementalWizard.Tests
         private static FieldInfo FieldOf(string field)
         {
             return typeof(Game1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
+        private static float AxisRead(int axis)
+        {
+            GamePadState state = GamePad.GetState(PlayerIndex.One);
+            float[] axes = { state.ThumbSticks.Left.X, state.ThumbSticks.Left.Y, state.ThumbSticks.Right.X, state.ThumbSticks.Right.Y, state.Triggers.Left, state.Triggers.Right };
+            return axes[axis];
         }
 
         private static bool IsDown(int button)
