@@ -125,7 +125,7 @@ namespace ProjectMercury.Renderers
             }
             Texture2D texture = effect.ParticleTexture;
             Vector2 origin = new Vector2(texture.Width / 2, texture.Height / 2);
-            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             foreach (Particle particle in effect.Particles)
             {
                 float fade = 1f - particle.Age / effect.Lifetime;
