@@ -35,8 +35,9 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class GamerPrivileges
     {
-        public bool AllowPurchaseContent { get; internal set; }
-        public bool AllowOnlineSessions { get; internal set; }
+        // A local profile is not on LIVE: it may neither buy nor play online.
+        public bool AllowPurchaseContent { get; }
+        public bool AllowOnlineSessions { get; }
     }
 
     public class SignedInGamer : Gamer
@@ -45,7 +46,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static event EventHandler<SignedOutEventArgs> SignedOut;
 
         public PlayerIndex PlayerIndex { get; internal set; }
-        public bool IsSignedInToLive { get; internal set; }
+        public bool IsSignedInToLive { get; }
         public GamerPrivileges Privileges { get; } = new GamerPrivileges();
 
         internal static void SignIn(SignedInGamer gamer)
@@ -83,9 +84,6 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public enum MessageBoxIcon
     {
-        None,
-        Error,
-        Warning,
         Alert
     }
 
