@@ -29,15 +29,9 @@ namespace ProjectMercury
 
         public ParticleEffect DeepCopy()
         {
-            return new ParticleEffect
-            {
-                ReleaseQuantity = ReleaseQuantity,
-                Lifetime = Lifetime,
-                ReleaseSpeed = ReleaseSpeed,
-                ReleaseColour = ReleaseColour,
-                ReleaseScale = ReleaseScale,
-                ParticleTextureAssetName = ParticleTextureAssetName
-            };
+            ParticleEffect copy = (ParticleEffect)MemberwiseClone();
+            copy.Particles = new List<Particle>();
+            return copy;
         }
 
         public void LoadContent(ContentManager content)
