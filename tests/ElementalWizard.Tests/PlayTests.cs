@@ -144,6 +144,27 @@ namespace ElementalWizard.Tests
         }
 
         [Fact]
+        public void TwoMonstersAndTwoBreathsOnTheWizardInOneUpdateCostOneLife()
+        {
+            Script game = Script.NewGame();
+            game.Play().NoNewMonsters().Do(() =>
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    game.AddMonster(game.Wizard.Position, 0, 1);
+                    Sprite breath = new Sprite(game.Get<Sprite>("dragonbreath").Texture);
+                    breath.Position = game.Wizard.Position + new Vector2(40, 40);
+                    breath.Create();
+                    game.Get<List<Sprite>>("dragonbreaths").Add(breath);
+                }
+                game.Set("timer", 1000f);
+            }).WaitFor("WizardDead").WaitFor("Running").Run();
+
+            Assert.Equal(2, game.Get<int>("lives"));
+            Assert.False(game.TimedOut);
+        }
+
+        [Fact]
         public void LastLifeLostEndsTheGame()
         {
             Script game = Script.NewGame();

@@ -260,7 +260,7 @@ namespace ElementalWizard
                     if (currentmummy.Position.Y - currentmummy.Height > ScreenHeight)
                         currentmummy.Position = new Vector2(currentmummy.Position.X, 0);
                     timer = 0;
-                    if (currentmummy.Alive && CheckWizardMonster(currentmummy))
+                    if (currentmummy.Alive && mCurrentGameState != CurrentGameState.WizardDead && mCurrentGameState != CurrentGameState.GameOver && CheckWizardMonster(currentmummy))
                     {
                         lives = lives - 1;
                         levelmonsterscreated= 0;
@@ -547,7 +547,7 @@ namespace ElementalWizard
                 currentbreath.Hitbox = new Rectangle((int)currentbreath.Position.X, (int)currentbreath.Position.Y, 24, 24);
                 if (currentbreath.Alive)
                 {
-                    if (CheckWizardMonster(currentbreath))
+                    if (mCurrentGameState != CurrentGameState.WizardDead && mCurrentGameState != CurrentGameState.GameOver && CheckWizardMonster(currentbreath))
                     {
                         currentbreath.Kill();
                         lives--;
