@@ -82,6 +82,20 @@ namespace ElementalWizard.Tests
         }
 
         [Fact]
+        public void ASpellInFlightKeepsItsElementWhenTheWizardSwitches()
+        {
+            Script game = Script.NewGame();
+            Sprite monster = null;
+            game.Play().NoNewMonsters().Do(() => monster = game.AddMonster(game.Wizard.Position + new Vector2(500, 0), 0, 3))
+                .Hold(Pad.RightX, short.MaxValue).WaitUntil(() => game.Get<List<Sprite>>("bullets").Count == 1).Hold(Pad.RightX, 0)
+                .Trigger(Pad.RightTrigger).WaitUntil(() => monster.Hitpoints < 3).Run();
+
+            Assert.Equal(1, game.Get<int>("intElement"));
+            Assert.False(monster.Alive);
+            Assert.Equal(300, game.Get<int>("score"));
+        }
+
+        [Fact]
         public void TouchingTheRuneStoneAddsItsValue()
         {
             Script game = Script.NewGame();

@@ -340,7 +340,7 @@ namespace ElementalWizard
             if (mummy.Hitbox.Intersects(bullet.Hitbox)) 
             {
                 hitsoundinstance.Play();
-                if (intElement == mummy.Weakness)
+                if (bullet.BulletType == mummy.Weakness)
                 {
                     mummy.Hitpoints = mummy.Hitpoints - (staffpower * 5);
                     mummy.PointValue = mummy.PointValue * 3;
@@ -352,7 +352,7 @@ namespace ElementalWizard
                 if (mummy.Hitpoints < 1)
                 {
 
-                    switch (intElement)
+                    switch (bullet.BulletType)
                     {
                         case 0:
                             myEffectWater.Trigger(new Vector2(mummy.Position.X + 48, mummy.Position.Y + 48));
