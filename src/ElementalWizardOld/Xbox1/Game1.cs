@@ -260,7 +260,7 @@ namespace ElementalWizard
                     if (currentmummy.Position.Y - currentmummy.Height > ScreenHeight)
                         currentmummy.Position = new Vector2(currentmummy.Position.X, 0);
                     timer = 0;
-                    if (currentmummy.Alive && mCurrentGameState != CurrentGameState.WizardDead && mCurrentGameState != CurrentGameState.GameOver && CheckWizardMonster(currentmummy))
+                    if (currentmummy.Alive && CheckWizardMonster(currentmummy))
                     {
                         lives = lives - 1;
                         levelmonsterscreated= 0;
@@ -327,7 +327,7 @@ namespace ElementalWizard
         }
         private bool CheckWizardMonster(Sprite breath)
         {
-            if (dice.hitbox.Intersects(breath.Hitbox))
+            if (mCurrentGameState != CurrentGameState.WizardDead && mCurrentGameState != CurrentGameState.GameOver && dice.hitbox.Intersects(breath.Hitbox))
             {
                 return true;
             }
@@ -547,7 +547,7 @@ namespace ElementalWizard
                 currentbreath.Hitbox = new Rectangle((int)currentbreath.Position.X, (int)currentbreath.Position.Y, 24, 24);
                 if (currentbreath.Alive)
                 {
-                    if (mCurrentGameState != CurrentGameState.WizardDead && mCurrentGameState != CurrentGameState.GameOver && CheckWizardMonster(currentbreath))
+                    if (CheckWizardMonster(currentbreath))
                     {
                         currentbreath.Kill();
                         lives--;
