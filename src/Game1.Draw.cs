@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using ProjectMercury.Modifiers;
-using ProjectMercury.ParticleEmitters;
+using ProjectMercury.Emitters;
 using ProjectMercury;
 using ProjectMercury.Renderers;
 using System.IO.IsolatedStorage;

@@ -87,10 +87,6 @@ namespace ProjectMercury.Modifiers
 {
 }
 
-namespace ProjectMercury.ParticleEmitters
-{
-}
-
 namespace ProjectMercury.Renderers
 {
     public abstract class Renderer
