@@ -650,7 +650,7 @@ namespace ElementalWizard
             }
             int PauseX = 750;
             int PauseY = 0;
-            int[] Elements = { 2, 0, 1, 1, 0, 0, 2, 1, 2, 1 };
+            int[] Elements = { 0, 1, 2, 2, 1, 1, 0, 2, 0, 2 };
             for (int i = 0; i < 10; i++)
             {
                 if (i > 4)
@@ -686,9 +686,9 @@ namespace ElementalWizard
             spriteBatch.End();
             for (int i = 0; i < 10; i++)
             {
-                BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
                 BulletRenderer[i].RenderEffect(ParticleWaterBullet[i]);
                 BulletRenderer[i].RenderEffect(ParticleAirBullet[i]);
+                BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
             }
             spriteBatch.Begin();
         }

@@ -214,17 +214,17 @@ namespace ElementalWizard
 
                             case 0:
 
-                                ParticleFireBullet[s.index].Trigger(s.Position);
+                                ParticleWaterBullet[s.index].Trigger(s.Position);
                                 break;
 
                             case 1:
 
-                                ParticleWaterBullet[s.index].Trigger(s.Position);
+                                ParticleAirBullet[s.index].Trigger(s.Position);
                                 break;
 
                             case 2:
 
-                                ParticleAirBullet[s.index].Trigger(s.Position);
+                                ParticleFireBullet[s.index].Trigger(s.Position);
                                 break;
                         }
 
@@ -238,7 +238,7 @@ namespace ElementalWizard
                         if (s.Alive)
                         {
 
-                            ParticleAirBullet[8].Trigger(s.Position);
+                            ParticleFireBullet[8].Trigger(s.Position);
 
                         }
                     }
@@ -256,9 +256,9 @@ namespace ElementalWizard
 
                     for (int i = 0; i < 10; i++)
                     {
-                        BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
                         BulletRenderer[i].RenderEffect(ParticleWaterBullet[i]);
                         BulletRenderer[i].RenderEffect(ParticleAirBullet[i]);
+                        BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
                     }
 
                     if (mCurrentGameState == CurrentGameState.NewLevel) { myRenderer.RenderEffect(myEffectNewLevel); }
@@ -568,17 +568,17 @@ namespace ElementalWizard
 
                                 case 0:
 
-                                    ParticleFireBullet[s.index].Trigger(s.Position);
+                                    ParticleWaterBullet[s.index].Trigger(s.Position);
                                     break;
 
                                 case 1:
 
-                                    ParticleWaterBullet[s.index].Trigger(s.Position);
+                                    ParticleAirBullet[s.index].Trigger(s.Position);
                                     break;
 
                                 case 2:
 
-                                    ParticleAirBullet[s.index].Trigger(s.Position);
+                                    ParticleFireBullet[s.index].Trigger(s.Position);
                                     break;
                             }
 
@@ -592,7 +592,7 @@ namespace ElementalWizard
                             if (s.Alive)
                             {
 
-                                ParticleAirBullet[8].Trigger(s.Position);
+                                ParticleFireBullet[8].Trigger(s.Position);
 
                             }
                         }
@@ -616,9 +616,9 @@ namespace ElementalWizard
 
                         for (int i = 0; i < 10; i++)
                         {
-                            BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
                             BulletRenderer[i].RenderEffect(ParticleWaterBullet[i]);
                             BulletRenderer[i].RenderEffect(ParticleAirBullet[i]);
+                            BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
                         }
                     }
 
@@ -796,7 +796,7 @@ namespace ElementalWizard
                     int xpos = 700;
                     int xposr = 0;
 
-                    int[] Monsterweakness = new int[]{2,0,1,1,0,0,2,1,2,1};
+                    int[] Monsterweakness = new int[]{0,1,2,2,1,1,0,2,0,2};
 
 
                     for (int i = 0; i < 10; i++)
@@ -841,9 +841,9 @@ namespace ElementalWizard
 
                     for (int i = 0; i < 10; i++)
                     {
-                        BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
                         BulletRenderer[i].RenderEffect(ParticleWaterBullet[i]);
                         BulletRenderer[i].RenderEffect(ParticleAirBullet[i]);
+                        BulletRenderer[i].RenderEffect(ParticleFireBullet[i]);
                     }
 
                     myRenderer.RenderEffect(myEffectStarTrail);

@@ -815,9 +815,9 @@ namespace ElementalWizard
 
             switch (intElement)
             {
-                case 0: ParticleFireBullet[9].Trigger(new Vector2(x, y)); break;
-                case 1: ParticleWaterBullet[9].Trigger(new Vector2(x, y)); break;
-                case 2: ParticleAirBullet[9].Trigger(new Vector2(x, y)); break;
+                case 0: ParticleWaterBullet[9].Trigger(new Vector2(x, y)); break;
+                case 1: ParticleAirBullet[9].Trigger(new Vector2(x, y)); break;
+                case 2: ParticleFireBullet[9].Trigger(new Vector2(x, y)); break;
             }
         }
         #endregion

@@ -683,9 +683,9 @@ namespace ElementalWizard
                     for (int i = 0; i < 10; i++)
                     {
 
-                        ParticleFireBullet[i].Update(timeDelta);
                         ParticleWaterBullet[i].Update(timeDelta);
                         ParticleAirBullet[i].Update(timeDelta);
+                        ParticleFireBullet[i].Update(timeDelta);
                     }
                     break;
                 case CurrentGameState.Credits:
@@ -916,9 +916,9 @@ namespace ElementalWizard
 
             for (int i = 0; i < 10; i++)
             {
-                ParticleFireBullet[i].Update(timeDelta);
                 ParticleWaterBullet[i].Update(timeDelta);
                 ParticleAirBullet[i].Update(timeDelta);
+                ParticleFireBullet[i].Update(timeDelta);
             }
             LastState = currentState;
 

@@ -227,9 +227,9 @@ namespace ElementalWizard
         ProjectMercury.ParticleEffect myEffectStarTrail;
         ProjectMercury.ParticleEffect myEffectBreath;
         ProjectMercury.ParticleEffect myEffectCloud;
-        ProjectMercury.ParticleEffect[] ParticleFireBullet = new ProjectMercury.ParticleEffect[10];
         ProjectMercury.ParticleEffect[] ParticleWaterBullet = new ProjectMercury.ParticleEffect[10];
-        ProjectMercury.ParticleEffect[] ParticleAirBullet = new ProjectMercury.ParticleEffect[10]; 
+        ProjectMercury.ParticleEffect[] ParticleAirBullet = new ProjectMercury.ParticleEffect[10];
+        ProjectMercury.ParticleEffect[] ParticleFireBullet = new ProjectMercury.ParticleEffect[10]; 
 
 		public Game1()
 		{
@@ -402,15 +402,15 @@ namespace ElementalWizard
             myEffectCloud.Initialise();
             for (int x = 0; x < 10; x++)
             {
-                ParticleFireBullet[x] = Content.Load<ProjectMercury.ParticleEffect>(@"newwater").DeepCopy();
-                ParticleFireBullet[x].LoadContent(Content);
-                ParticleFireBullet[x].Initialise();
-                ParticleWaterBullet[x] = Content.Load<ProjectMercury.ParticleEffect>(@"newair").DeepCopy();
+                ParticleWaterBullet[x] = Content.Load<ProjectMercury.ParticleEffect>(@"newwater").DeepCopy();
                 ParticleWaterBullet[x].LoadContent(Content);
                 ParticleWaterBullet[x].Initialise();
-                ParticleAirBullet[x] = Content.Load<ProjectMercury.ParticleEffect>(@"newfireball").DeepCopy();
+                ParticleAirBullet[x] = Content.Load<ProjectMercury.ParticleEffect>(@"newair").DeepCopy();
                 ParticleAirBullet[x].LoadContent(Content);
                 ParticleAirBullet[x].Initialise();
+                ParticleFireBullet[x] = Content.Load<ProjectMercury.ParticleEffect>(@"newfireball").DeepCopy();
+                ParticleFireBullet[x].LoadContent(Content);
+                ParticleFireBullet[x].Initialise();
 
             }
             

@@ -13,8 +13,8 @@ namespace ElementalWizard.Tests
             Script game = Script.NewGame();
             int waterBefore = 0, airBefore = 0, airAfter = 0;
             ParticleEffect[] water = null, air = null;
-            game.Play().NoNewMonsters().Do(() => water = game.Get<ParticleEffect[]>("ParticleFireBullet"))
-                .Do(() => air = game.Get<ParticleEffect[]>("ParticleWaterBullet"))
+            game.Play().NoNewMonsters().Do(() => water = game.Get<ParticleEffect[]>("ParticleWaterBullet"))
+                .Do(() => air = game.Get<ParticleEffect[]>("ParticleAirBullet"))
                 .Do(() => waterBefore = water[9].Particles.Count).Do(() => airBefore = air[9].Particles.Count)
                 .Trigger(Pad.RightTrigger).Frames(60).Do(() => airAfter = air[9].Particles.Count).Run();
 
