@@ -36,8 +36,8 @@ namespace ElementalWizard
             {
                 foreach (Sprite currentball in ball)
                 {
-                    double hgyt = (currentball.DistanceFromCentre * Math.Cos((currentball.Path) * Math.PI / 180)) + currentball.Origin.X;
-                    double kgszs = (currentball.DistanceFromCentre * Math.Sin((currentball.Path) * Math.PI / 180)) + currentball.Origin.Y;
+                    double ballx = (currentball.DistanceFromCentre * Math.Cos((currentball.Path) * Math.PI / 180)) + currentball.Origin.X;
+                    double bally = (currentball.DistanceFromCentre * Math.Sin((currentball.Path) * Math.PI / 180)) + currentball.Origin.Y;
 
                     currentball.DistanceFromCentre = currentball.DistanceFromCentre + 0.5f;
                     if ((count % 2) != 0)
@@ -57,8 +57,8 @@ namespace ElementalWizard
                         currentball.Path = 360;
                     }
 
-                    Vector2 mynewpos = new Vector2((float)hgyt, (float)kgszs);
-                    currentball.Position = new Vector2((float)hgyt, (float)kgszs); ;
+                    Vector2 mynewpos = new Vector2((float)ballx, (float)bally);
+                    currentball.Position = new Vector2((float)ballx, (float)bally); ;
 
                     myEffect.Trigger(mynewpos);
                     currentball.Hitbox = new Rectangle((int)currentball.Position.X + 9, (int)currentball.Position.Y + 9, 55, 55);
@@ -82,8 +82,8 @@ namespace ElementalWizard
             foreach(Sprite currentball in ball)
             {
                 
-                double hgyt = (5 * Math.Cos((currentball.Path) * Math.PI / 180)) + currentball.Origin.X;
-                double kgszs = (5 * Math.Sin((currentball.Path) * Math.PI / 180)) + currentball.Origin.Y;
+                double ballx = (5 * Math.Cos((currentball.Path) * Math.PI / 180)) + currentball.Origin.X;
+                double bally = (5 * Math.Sin((currentball.Path) * Math.PI / 180)) + currentball.Origin.Y;
 
                 currentball.DistanceFromCentre = currentball.DistanceFromCentre + 0.5f;
                 if ((count % 2) != 0)
@@ -103,8 +103,8 @@ namespace ElementalWizard
                     currentball.Path = 360;
                 }
 
-                Vector2 mynewpos = new Vector2((float)hgyt, (float)kgszs);
-                currentball.Position = new Vector2((float)hgyt, (float)kgszs); ;
+                Vector2 mynewpos = new Vector2((float)ballx, (float)bally);
+                currentball.Position = new Vector2((float)ballx, (float)bally); ;
                 count++;
             }
                 
@@ -146,8 +146,8 @@ namespace ElementalWizard
                     int raninta;
                     int ranintb;
                     currentmummy.TimeAlive += timer;
-                    xdir = (int)dice.Position.X - (int)currentmummy.Position.X;
-                    ydir = (int)dice.Position.Y - (int)currentmummy.Position.Y;
+                    xdir = (int)wizard.Position.X - (int)currentmummy.Position.X;
+                    ydir = (int)wizard.Position.Y - (int)currentmummy.Position.Y;
                     if (xdir > 0)
                     {
                         xdir = 1;
@@ -327,7 +327,7 @@ namespace ElementalWizard
         }
         private bool CheckWizardMonster(Sprite breath)
         {
-            if (mCurrentGameState != CurrentGameState.WizardDead && mCurrentGameState != CurrentGameState.GameOver && dice.hitbox.Intersects(breath.Hitbox))
+            if (mCurrentGameState != CurrentGameState.WizardDead && mCurrentGameState != CurrentGameState.GameOver && wizard.hitbox.Intersects(breath.Hitbox))
             {
                 return true;
             }
@@ -404,7 +404,7 @@ namespace ElementalWizard
                             runetimer = 0;
                         }
                         showcombo = true;
-                        comboposition = dice.Position;
+                        comboposition = wizard.Position;
                         combosize = 0.75f;
                         killbonuscounter = 0;
                         combosoundinstance.Play();
@@ -477,7 +477,7 @@ namespace ElementalWizard
         private bool MummyWizardCollision (Sprite mummy)
         {
             
-            if (dice.hitbox.Intersects(mummy.Hitbox))
+            if (wizard.hitbox.Intersects(mummy.Hitbox))
             {
                 return true;
             }
@@ -486,7 +486,7 @@ namespace ElementalWizard
         private bool PointsWizardCollision(Sprite points)
         {
 
-            if (dice.hitbox.Intersects(points.Hitbox))
+            if (wizard.hitbox.Intersects(points.Hitbox))
             {
                 return true;
             }

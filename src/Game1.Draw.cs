@@ -138,7 +138,7 @@ namespace ElementalWizard
                         spriteBatch.DrawString(font, "COMBO !", comboposition, Color.Blue * combochanger, 0f, Vector2.Zero, combosize, SpriteEffects.None, 1f);
                     }
 
-                    dice.Draw(spriteBatch);
+                    wizard.Draw(spriteBatch);
 
                     foreach (Sprite item in mummy)
                     {
@@ -366,7 +366,7 @@ namespace ElementalWizard
 
                     }
 
-                    dice.Draw(spriteBatch);
+                    wizard.Draw(spriteBatch);
                     spriteBatch.End();
 
                     break;
@@ -465,7 +465,7 @@ namespace ElementalWizard
                                             Color.White, 0f, Vector2.Zero, 0.5f, SpriteEffects.None, 0f);
                         }
 
-                        dice.Draw(spriteBatch);
+                        wizard.Draw(spriteBatch);
 
                         spriteBatch.DrawString(font, playername + "  " + score, new Vector2(102, 50), Color.Blue);
                         spriteBatch.DrawString(font, playername + "  " + score, new Vector2(100, 52), Color.Blue);

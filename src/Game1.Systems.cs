@@ -320,100 +320,100 @@ namespace ElementalWizard
             //wizard movement logic
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X > 0) && (gamePadState.ThumbSticks.Left.Y == 0))
             {
-                dice.Position = dice.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
+                wizard.Position = wizard.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
                 DirectionX = 1;
                 DirectionY = 0;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X < 0) && (gamePadState.ThumbSticks.Left.Y == 0))
             {
-                dice.Position = dice.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
+                wizard.Position = wizard.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
                 DirectionX = -1;
                 DirectionY = 0;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X == 0) && (gamePadState.ThumbSticks.Left.Y > 0))
             {
-                dice.Position = dice.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
                 DirectionX = 0;
                 DirectionY = -1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X == 0) && (gamePadState.ThumbSticks.Left.Y < 0))
             {
-                dice.SetFrame(4);
-                dice.Position = dice.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
+                wizard.SetFrame(4);
+                wizard.Position = wizard.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
                 DirectionX = 0;
                 DirectionY = gamePadState.ThumbSticks.Left.Y * -1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X > 0) && (gamePadState.ThumbSticks.Left.Y > 0))
             {
-                dice.Position = dice.Position + new Vector2(1 * wizardspeed, -1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(1 * wizardspeed, -1 * wizardspeed);
                 DirectionX = 1;
                 DirectionY = -1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X > 0) && (gamePadState.ThumbSticks.Left.Y < 0))
             {
-                dice.Position = dice.Position + new Vector2(1 * wizardspeed, 1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(1 * wizardspeed, 1 * wizardspeed);
                 DirectionX = 1;
                 DirectionY = 1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X < 0) && (gamePadState.ThumbSticks.Left.Y < 0))
             {
-                dice.Position = dice.Position + new Vector2(-1 * wizardspeed, 1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(-1 * wizardspeed, 1 * wizardspeed);
                 DirectionX = -1;
                 DirectionY = 1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X < 0) && (gamePadState.ThumbSticks.Left.Y > 0))
             {
-                dice.Position = dice.Position + new Vector2(-1 * wizardspeed, -1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(-1 * wizardspeed, -1 * wizardspeed);
                 DirectionX = -1;
                 DirectionY = -1;
             }
 
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X > 0) && (gamePadState.ThumbSticks.Left.Y == 0))
             {
-                dice.SetFrame(2);
-                dice.Position = dice.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
+                wizard.SetFrame(2);
+                wizard.Position = wizard.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
                 DirectionX = 1;
                 DirectionY = 0;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X < 0) && (gamePadState.ThumbSticks.Left.Y == 0))
             {
-                dice.Position = dice.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
+                wizard.Position = wizard.Position + new Vector2(gamePadState.ThumbSticks.Left.X * wizardspeed, 0);
                 DirectionX = -1;
                 DirectionY = 0;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X == 0) && (gamePadState.ThumbSticks.Left.Y > 0))
             {
-                dice.Position = dice.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
                 DirectionX = 0;
                 DirectionY = -1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X == 0) && (gamePadState.ThumbSticks.Left.Y < 0))
             {
-                dice.Position = dice.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(0, gamePadState.ThumbSticks.Left.Y * -1 * wizardspeed);
                 DirectionX = 0;
                 DirectionY = gamePadState.ThumbSticks.Left.Y * -1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X > 0) && (gamePadState.ThumbSticks.Left.Y > 0))
             {
-                dice.Position = dice.Position + new Vector2(1 * wizardspeed, -1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(1 * wizardspeed, -1 * wizardspeed);
                 DirectionX = 1;
                 DirectionY = -1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X > 0) && (gamePadState.ThumbSticks.Left.Y < 0))
             {
-                dice.Position = dice.Position + new Vector2(1 * wizardspeed, 1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(1 * wizardspeed, 1 * wizardspeed);
                 DirectionX = 1;
                 DirectionY = 1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X < 0) && (gamePadState.ThumbSticks.Left.Y < 0))
             {
-                dice.Position = dice.Position + new Vector2(-1 * wizardspeed, 1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(-1 * wizardspeed, 1 * wizardspeed);
                 DirectionX = -1;
                 DirectionY = 1;
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Left.X < 0) && (gamePadState.ThumbSticks.Left.Y > 0))
             {
-                dice.Position = dice.Position + new Vector2(-1 * wizardspeed, -1 * wizardspeed);
+                wizard.Position = wizard.Position + new Vector2(-1 * wizardspeed, -1 * wizardspeed);
                 DirectionX = -1;
                 DirectionY = -1;
             }
@@ -421,56 +421,56 @@ namespace ElementalWizard
             //animate wizard to show bullet direction
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X > 0) && (gamePadState.ThumbSticks.Right.Y == 0))
             {
-                dice.SetFrame(2);
+                wizard.SetFrame(2);
                 DirectionX = 1;
                 DirectionY = 0;
                 BulletPosition = new Vector2(84, 48);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X < 0) && (gamePadState.ThumbSticks.Right.Y == 0))
             {
-                dice.SetFrame(6);
+                wizard.SetFrame(6);
                 DirectionX = -1;
                 DirectionY = 0;
                 BulletPosition = new Vector2(12, 48);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X == 0) && (gamePadState.ThumbSticks.Right.Y > 0))
             {
-                dice.SetFrame(0);
+                wizard.SetFrame(0);
                 DirectionX = 0;
                 DirectionY = -1;
                 BulletPosition = new Vector2(48, -12);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X == 0) && (gamePadState.ThumbSticks.Right.Y < 0))
             {
-                dice.SetFrame(4);
+                wizard.SetFrame(4);
                 DirectionX = 0;
                 DirectionY = gamePadState.ThumbSticks.Left.Y * -1;
                 BulletPosition = new Vector2(48, 48 + 42);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X > 0) && (gamePadState.ThumbSticks.Right.Y > 0))
             {
-                dice.SetFrame(1);
+                wizard.SetFrame(1);
                 DirectionX = 1;
                 DirectionY = -1;
                 BulletPosition = new Vector2(48 + 36, 0 + 12);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X > 0) && (gamePadState.ThumbSticks.Right.Y < 0))
             {
-                dice.SetFrame(3);
+                wizard.SetFrame(3);
                 DirectionX = 1;
                 DirectionY = 1;
                 BulletPosition = new Vector2(48 + 36, 48 + 36);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X < 0) && (gamePadState.ThumbSticks.Right.Y < 0))
             {
-                dice.SetFrame(5);
+                wizard.SetFrame(5);
                 DirectionX = -1;
                 DirectionY = 1;
                 BulletPosition = new Vector2(0 + 12, 12 + 72);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X < 0) && (gamePadState.ThumbSticks.Right.Y > 0))
             {
-                dice.SetFrame(7);
+                wizard.SetFrame(7);
                 DirectionX = -1;
                 DirectionY = -1;
                 BulletPosition = new Vector2(0 + 12, 0 + 12);
@@ -478,8 +478,8 @@ namespace ElementalWizard
 
 
             //Position Check for wizard to stay on screen
-            CheckWizardPosition(dice);
-            myEffectCloud.Trigger(new Vector2(dice.Position.X + 45, dice.Position.Y + 72));
+            CheckWizardPosition(wizard);
+            myEffectCloud.Trigger(new Vector2(wizard.Position.X + 45, wizard.Position.Y + 72));
             //trigger smart bomb
             if ((gamePadState.IsConnected == true) && gamePadState.Triggers.Left == 1 && LastState.Triggers.Left == 1 == false)
             {
@@ -499,8 +499,8 @@ namespace ElementalWizard
                 FireBullet(temp, gameTime);
             }
 
-            dice.hitbox = new Rectangle((int)dice.Position.X + 33, (int)dice.Position.Y + 19, 30, 58);
-            inttop = (int)dice.Position.Y;
+            wizard.hitbox = new Rectangle((int)wizard.Position.X + 33, (int)wizard.Position.Y + 19, 30, 58);
+            inttop = (int)wizard.Position.Y;
 
             LastState = gamePadState;
         }
@@ -519,7 +519,7 @@ namespace ElementalWizard
                     newBullet2.Width = bullet.Texture.Width;
                     newBullet2.Height = bullet.Texture.Height;
                     newBullet2.BulletType = intElement;
-                    newBullet2.Position = dice.Position + new Vector2(12 * 4, 12 * 4);
+                    newBullet2.Position = wizard.Position + new Vector2(12 * 4, 12 * 4);
                     newBullet2.Hitbox = new Rectangle((int)newBullet2.Position.X, (int)newBullet2.Position.Y, 24, 24);
                     newBullet2.Create();
                     ++totalshots;
@@ -577,8 +577,8 @@ namespace ElementalWizard
             if (dragonbreaths.Count < 1)
             {
                 dnewBullet = new Sprite(dragonbreath.Texture);
-                dragonx = Dragon.Position.X - dice.Position.X;
-                dragony = Dragon.Position.Y - dice.Position.Y;
+                dragonx = Dragon.Position.X - wizard.Position.X;
+                dragony = Dragon.Position.Y - wizard.Position.Y;
                 dmovedir = new Vector2(dragonx, dragony);
                 dmovedir.Normalize();
                 dnewBullet.Velocity = dmovedir * -3;
@@ -783,7 +783,7 @@ namespace ElementalWizard
                                     mummy[curindex].Position = new Vector2(0 + 20, leftY);
                                     break;
                             }
-                        } while (Vector2.Distance(mummy[curindex].Position, dice.Position) < 100);
+                        } while (Vector2.Distance(mummy[curindex].Position, wizard.Position) < 100);
                         mummy[curindex].Velocity = new Vector2(1, 1);
                         mummy[curindex].Rotation = 0.0f;
                         mummy[curindex].Create();
@@ -854,12 +854,12 @@ namespace ElementalWizard
                     ball[curindex].CurFrame = new Point(ball[curindex].Frame, 2);
                     newvalue = GetRandomInt(0, 360);
 
-                    float topX = (dice.Position.X - (12 * 4)) - (j + 1) * 64;
-                    float leftY = dice.Position.Y;
+                    float topX = (wizard.Position.X - (12 * 4)) - (j + 1) * 64;
+                    float leftY = wizard.Position.Y;
                     ball[curindex].DistanceFromCentre = 30.0f;
                     ball[curindex].Path = (float)newvalue;
                     ball[curindex].Position = new Vector2(topX, leftY);
-                    ball[curindex].Origin = dice.Position;
+                    ball[curindex].Origin = wizard.Position;
                     ball[curindex].Velocity = new Vector2(0, 0) + new Vector2(12 * 4, 12 * 4);
                     ball[curindex].Create();
                     --smartbombcount;

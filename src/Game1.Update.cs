@@ -386,15 +386,15 @@ namespace ElementalWizard
                             i--;
                         }
                     }
-                    dice.SetFrame(wizardspincount);
+                    wizard.SetFrame(wizardspincount);
                     wizardspincount++;
                     wizardspindistance--;
                     if (wizardspincount == 8) wizardspincount = 0;
-                    dice.Position += new Vector2(0, -1);
+                    wizard.Position += new Vector2(0, -1);
 
                     if (wizardspindistance == 10)
                     {
-                        myEffect.Trigger(new Vector2(dice.Position.X + 48, dice.Position.Y + 48));
+                        myEffect.Trigger(new Vector2(wizard.Position.X + 48, wizard.Position.Y + 48));
                     }
                     if (wizardspindistance == 0)
                     {

@@ -108,7 +108,7 @@ namespace ElementalWizard
         private float DirectionY = 0;
         private float padx = 0;
         private float pady = 0;
-        private FrameAnimation dice;
+        private FrameAnimation wizard;
         private FrameAnimation CurrentElement;
         private int currentbackground = 0;
 
@@ -270,9 +270,9 @@ namespace ElementalWizard
 			base.Initialize();
 
             SetupGame();
-            dice.Position = new Vector2(ScreenWidth / 2 - 48, ScreenHeight / 2 - 48);
+            wizard.Position = new Vector2(ScreenWidth / 2 - 48, ScreenHeight / 2 - 48);
             // Set the collision rectangle
-            dice.hitbox = new Rectangle(33, 19, 36, 58);
+            wizard.hitbox = new Rectangle(33, 19, 36, 58);
             intElement = 0;
             mCurrentGameState = CurrentGameState.Start;
             mSyncManager = new OnlineDataSyncManager(0, this);
@@ -303,12 +303,12 @@ namespace ElementalWizard
         }
         private void SetupWizard()
         {
-            dice.Rotation = 0;
-            dice.Position = Vector2.Zero;
+            wizard.Rotation = 0;
+            wizard.Position = Vector2.Zero;
             bullets.Clear();
             arrows.Clear();
             dragonbreaths.Clear();
-            dice.Position = new Vector2(ScreenWidth / 2, ScreenHeight / 2);
+            wizard.Position = new Vector2(ScreenWidth / 2, ScreenHeight / 2);
         }
 
         protected override void LoadContent()
@@ -317,7 +317,7 @@ namespace ElementalWizard
             spriteBatch = new SpriteBatch(GraphicsDevice);
             random = new Random();
 
-            dice = new FrameAnimation(Content.Load<Texture2D>("wizard0"), 8);
+            wizard = new FrameAnimation(Content.Load<Texture2D>("wizard0"), 8);
 
             bullet = new Sprite(Content.Load<Texture2D>("sphere"));
             dragonbreath = new Sprite(Content.Load<Texture2D>("sphere"));
@@ -447,7 +447,7 @@ namespace ElementalWizard
             score = 0;
             MonstersDead = 0;
             animationdelay = 12;
-            dice.Position = new Vector2(ScreenWidth / 2 - 48, ScreenHeight / 2 - 48);
+            wizard.Position = new Vector2(ScreenWidth / 2 - 48, ScreenHeight / 2 - 48);
             MonsterCounter = new int[11];
             watershots = 0;
             fireshots = 0;

@@ -216,7 +216,7 @@ namespace ElementalWizard.Tests
 
         public FrameAnimation Wizard
         {
-            get { return Get<FrameAnimation>("dice"); }
+            get { return Get<FrameAnimation>("wizard"); }
         }
 
         public string State
