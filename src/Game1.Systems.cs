@@ -514,14 +514,14 @@ namespace ElementalWizard
             {
                 if (bullets.Count < bulletlevel)
                 {
-                    Sprite newBullet2 = new Sprite(bullet.Texture);
-                    newBullet2.Velocity = Direction;
-                    newBullet2.Width = bullet.Texture.Width;
-                    newBullet2.Height = bullet.Texture.Height;
-                    newBullet2.BulletType = intElement;
-                    newBullet2.Position = wizard.Position + new Vector2(12 * 4, 12 * 4);
-                    newBullet2.Hitbox = new Rectangle((int)newBullet2.Position.X, (int)newBullet2.Position.Y, 24, 24);
-                    newBullet2.Create();
+                    Sprite newBullet = new Sprite(bullet.Texture);
+                    newBullet.Velocity = Direction;
+                    newBullet.Width = bullet.Texture.Width;
+                    newBullet.Height = bullet.Texture.Height;
+                    newBullet.BulletType = intElement;
+                    newBullet.Position = wizard.Position + new Vector2(12 * 4, 12 * 4);
+                    newBullet.Hitbox = new Rectangle((int)newBullet.Position.X, (int)newBullet.Position.Y, 24, 24);
+                    newBullet.Create();
                     ++totalshots;
                     switch (intElement)
                     {
@@ -530,7 +530,7 @@ namespace ElementalWizard
                         case 2: ++fireshots; break;
                     }
                     timerbullet = 0.0f;
-                    bullets.Add(newBullet2);
+                    bullets.Add(newBullet);
                     fireball.Play();
                 }
 
@@ -733,8 +733,8 @@ namespace ElementalWizard
                             }
                         }
 
-                        Sprite newMonster2 = new Sprite(mummyTextures[newvalue]);
-                        mummy.Add(newMonster2);
+                        Sprite newMonster = new Sprite(mummyTextures[newvalue]);
+                        mummy.Add(newMonster);
                         mummy[curindex].Index = monsterindex;
                         mummy[curindex].Weakness = monsterweak;
                         switch (newvalue)

@@ -231,7 +231,7 @@ namespace ElementalWizard
                     bStartGame = true;
                     break;
                 case CurrentGameState.Running:
-                    #region Running comment
+                    #region Running
 
                     totaltimeplayed = totaltimeplayed + gameTime.ElapsedGameTime.Milliseconds;
                     pointstimer = pointstimer + gameTime.ElapsedGameTime.Milliseconds;
