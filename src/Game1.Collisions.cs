@@ -58,7 +58,7 @@ namespace ElementalWizard
                     }
 
                     Vector2 mynewpos = new Vector2((float)ballx, (float)bally);
-                    currentball.Position = new Vector2((float)ballx, (float)bally); ;
+                    currentball.Position = mynewpos;
 
                     myEffect.Trigger(mynewpos);
                     currentball.Hitbox = new Rectangle((int)currentball.Position.X + 9, (int)currentball.Position.Y + 9, 55, 55);
@@ -103,8 +103,7 @@ namespace ElementalWizard
                     currentball.Path = 360;
                 }
 
-                Vector2 mynewpos = new Vector2((float)ballx, (float)bally);
-                currentball.Position = new Vector2((float)ballx, (float)bally); ;
+                currentball.Position = new Vector2((float)ballx, (float)bally);
                 count++;
             }
                 

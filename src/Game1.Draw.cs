@@ -140,9 +140,8 @@ namespace ElementalWizard
 
                     wizard.Draw(spriteBatch);
 
-                    foreach (Sprite item in mummy)
+                    foreach (Sprite s in mummy)
                     {
-                        Sprite s = item;
                         if (s.Alive)
                         {
                             spriteBatch.Draw(s.Texture, s.Position,
@@ -158,9 +157,8 @@ namespace ElementalWizard
 
 
 
-                    foreach (Sprite item in ball)
+                    foreach (Sprite s in ball)
                     {
-                        Sprite s = item;
                         if (s.Alive)
                         {
                             spriteBatch.Draw(s.Texture, s.Position,
@@ -173,9 +171,8 @@ namespace ElementalWizard
 
                     }
 
-                    foreach (Sprite item in points)
+                    foreach (Sprite s in points)
                     {
-                        Sprite s = item;
                         if (s.Alive)
                         {
                             spriteBatch.Draw(s.Texture, s.Position + new Vector2(12, -5),
@@ -192,9 +189,8 @@ namespace ElementalWizard
 
 
 
-                    foreach (Sprite item in bullets)
+                    foreach (Sprite s in bullets)
                     {
-                        Sprite s = item;
                         if (s.Alive)
                         {
 
@@ -232,9 +228,8 @@ namespace ElementalWizard
                     }
 
 
-                    foreach (Sprite item in dragonbreaths)
+                    foreach (Sprite s in dragonbreaths)
                     {
-                        Sprite s = item;
                         if (s.Alive)
                         {
 
@@ -351,9 +346,8 @@ namespace ElementalWizard
                     spriteBatch.DrawString(font, "Lives: " + lives, new Vector2(ScreenWidth - 200 - 2, 48), Color.Blue);
                     spriteBatch.DrawString(font, "Lives: " + lives, new Vector2(ScreenWidth - 200, 50), Color.White);
 
-                    foreach (Sprite item in mummy)
+                    foreach (Sprite s in mummy)
                     {
-                        Sprite s = item;
                         if (s.Alive)
                         {
                             spriteBatch.Draw(s.Texture, s.Position,
@@ -495,9 +489,8 @@ namespace ElementalWizard
 
 
 
-                        foreach (Sprite item in mummy)
+                        foreach (Sprite s in mummy)
                         {
-                            Sprite s = item;
 
                             spriteBatch.Draw(s.Texture, s.Position,
                                 new Rectangle(s.Width * s.CurFrame.X,
@@ -512,9 +505,8 @@ namespace ElementalWizard
 
 
 
-                        foreach (Sprite item in ball)
+                        foreach (Sprite s in ball)
                         {
-                            Sprite s = item;
                             if (s.Alive)
                             {
                                 spriteBatch.Draw(s.Texture, s.Position,
@@ -527,9 +519,8 @@ namespace ElementalWizard
 
                         }
 
-                        foreach (Sprite item in points)
+                        foreach (Sprite s in points)
                         {
-                            Sprite s = item;
                             if (s.Alive)
                             {
                                 spriteBatch.Draw(s.Texture, s.Position + new Vector2(12, -5),
@@ -546,9 +537,8 @@ namespace ElementalWizard
 
 
 
-                        foreach (Sprite item in bullets)
+                        foreach (Sprite s in bullets)
                         {
-                            Sprite s = item;
                             if (s.Alive)
                             {
 
@@ -586,9 +576,8 @@ namespace ElementalWizard
                         }
 
 
-                        foreach (Sprite item in dragonbreaths)
+                        foreach (Sprite s in dragonbreaths)
                         {
-                            Sprite s = item;
                             if (s.Alive)
                             {
 

@@ -28,7 +28,7 @@ namespace ElementalWizard
                               new Rectangle(0, 0, textbox.Width, textbox.Height),
                               Color.White,
                               0,
-                              new Vector2(Vector2.Zero.X , Vector2.Zero.Y),
+                              Vector2.Zero,
                               1,
                               SpriteEffects.None,
                               0);
@@ -37,7 +37,7 @@ namespace ElementalWizard
                       new Rectangle(0, 0, title.Width, title.Height),
                       Color.White,
                       0,
-                      new Vector2(Vector2.Zero.X, Vector2.Zero.Y),
+                      Vector2.Zero,
                       0.25f,
                       SpriteEffects.None,
                       0);

@@ -162,10 +162,9 @@ namespace ElementalWizard
                 device.EndOpenContainer(result);
             // Close the wait handle.
             result.AsyncWaitHandle.Close();
-            string filename = "wizelly.txt";
-            if (!container.FileExists(filename))
+            if (!container.FileExists(strfilename))
             {
-                Stream stream = container.CreateFile(filename);
+                Stream stream = container.CreateFile(strfilename);
                 stream.Close();
                 savegamefileexists = false;
 
@@ -186,7 +185,7 @@ namespace ElementalWizard
                 dummyEntry = new TopScoreEntry("Casey", 50000);
                 mScores.addEntry(0, dummyEntry, mSyncManager);
                 
-                stream = container.OpenFile(filename, FileMode.Open);
+                stream = container.OpenFile(strfilename, FileMode.Open);
                 BinaryWriter bw = new BinaryWriter(stream);
                 mScores.save(bw);
 
@@ -194,7 +193,7 @@ namespace ElementalWizard
             }
             else
             {
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                Stream stream = container.OpenFile(strfilename, FileMode.Open);
                 BinaryReader br = new BinaryReader(stream);
                 mScores = new TopScoreListContainer(br);
 
@@ -222,10 +221,9 @@ namespace ElementalWizard
                 // Close the wait handle.
                 result.AsyncWaitHandle.Close();
 
-                string filename = "wizelly.txt";
 
 
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                Stream stream = container.OpenFile(strfilename, FileMode.Open);
                 BinaryWriter bw = new BinaryWriter(stream);
                 mScores.save(bw);
 
@@ -548,9 +546,9 @@ namespace ElementalWizard
                 wizard.Position = new Vector2(ScreenWidth - 100, wizard.Position.Y);
             }
 
-            if (wizard.Position.X < (12 * 10) / 12)
+            if (wizard.Position.X < 10)
             {
-                wizard.Position = new Vector2((12 * 10) / 12, wizard.Position.Y);
+                wizard.Position = new Vector2(10, wizard.Position.Y);
             }
 
             if (wizard.Position.Y > ScreenHeight - 100)
@@ -558,9 +556,9 @@ namespace ElementalWizard
                 wizard.Position = new Vector2(wizard.Position.X, ScreenHeight - 100);
             }
 
-            if (wizard.Position.Y < (12 * 10) / 12)
+            if (wizard.Position.Y < 10)
             {
-                wizard.Position = new Vector2(wizard.Position.X, (12 * 10) / 12);
+                wizard.Position = new Vector2(wizard.Position.X, 10);
             }
         }
 
@@ -620,7 +618,6 @@ namespace ElementalWizard
                     ++levelmonsterscreated;
                     for (int j = 0; j < monsterpersec; ++j)
                     {
-                        int monsterindex = 0;
                         int curindex = mummy.Count;
                         int monsterweak;
                         float monsterscale;
@@ -735,7 +732,7 @@ namespace ElementalWizard
 
                         Sprite newMonster = new Sprite(mummyTextures[newvalue]);
                         mummy.Add(newMonster);
-                        mummy[curindex].Index = monsterindex;
+                        mummy[curindex].Index = 0;
                         mummy[curindex].Weakness = monsterweak;
                         switch (newvalue)
                         {
@@ -754,7 +751,6 @@ namespace ElementalWizard
                         {
                             mummy[curindex].Hitbox = new Rectangle((int)mummy[curindex].Position.X + 38, (int)mummy[curindex].Position.Y + 22, 60 / 3, 156 / 3);
                         }
-                        mummy[curindex].FrameSet = 1;
                         mummy[curindex].FrameSet = 1;
                         mummy[curindex].Scale = monsterscale;
 
@@ -830,18 +826,16 @@ namespace ElementalWizard
                 int newvalue;
                 for (int j = 0; j < 1; ++j)
                 {
-                    int ballindex = 0;
                     int curindex = ball.Count;
                     newvalue = GetRandomInt(10, 50);
 
                     Sprite newBall = new Sprite(ballTextures[0]);
                     ball.Add(newBall);
                     ball[curindex].DistanceFromCentre = 5.0f;
-                    ball[curindex].Index = ballindex;
+                    ball[curindex].Index = 0;
 
                     ball[curindex].Angle = 0.0f;
-                    int tempweak = 4;
-                    ball[curindex].Weakness = tempweak;
+                    ball[curindex].Weakness = 4;
                     ball[curindex].Hitpoints = level;
                     ball[curindex].PointValue = (newvalue * 10) + (level * 10);
 
@@ -857,7 +851,7 @@ namespace ElementalWizard
                     float topX = (wizard.Position.X - (12 * 4)) - (j + 1) * 64;
                     float leftY = wizard.Position.Y;
                     ball[curindex].DistanceFromCentre = 30.0f;
-                    ball[curindex].Path = (float)newvalue;
+                    ball[curindex].Path = newvalue;
                     ball[curindex].Position = new Vector2(topX, leftY);
                     ball[curindex].Origin = wizard.Position;
                     ball[curindex].Velocity = new Vector2(0, 0) + new Vector2(12 * 4, 12 * 4);
@@ -874,16 +868,14 @@ namespace ElementalWizard
         {
             if (points.Count == 0 && runetimeout > runetimer)
             {
-                    int ballindex = 0;
                     int curindex = points.Count;
                     int newvalue = GetRandomInt(0, 6);
 
                     Sprite newball = new Sprite(pointtextures[0]);
                     points.Add(newball);
                     points[curindex].DistanceFromCentre = 5.0f;
-                    points[curindex].Index = ballindex;
-                    int tempweak = 4;
-                    points[curindex].Weakness = tempweak;
+                    points[curindex].Index = 0;
+                    points[curindex].Weakness = 4;
                     switch (newvalue)
                     {
                         case 0: points[curindex].PointValue = 50; break;

@@ -126,7 +126,7 @@ namespace ElementalWizard
                     {
                         try
                         {
-                            DoSave((StorageDevice)userStorageDevice);
+                            DoSave(userStorageDevice);
                         }
                         catch { }
 
@@ -141,8 +141,8 @@ namespace ElementalWizard
                         intMaxMenuSelect = 6;
                     }
                     int x, y;
-                    x = GetRandomInt(10, (int)ScreenWidth - 100);
-                    y = GetRandomInt(10, (int)ScreenHeight - 100);
+                    x = GetRandomInt(10, ScreenWidth - 100);
+                    y = GetRandomInt(10, ScreenHeight - 100);
                     timer = timer + (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
                     if (timer > 100)
@@ -470,8 +470,8 @@ namespace ElementalWizard
                             i--;
                         }
                         MonstersPerLevel = 10;
-                        x = GetRandomInt(10, (int)ScreenWidth - 100);
-                        y = GetRandomInt(10, (int)ScreenHeight - 100);
+                        x = GetRandomInt(10, ScreenWidth - 100);
+                        y = GetRandomInt(10, ScreenHeight - 100);
                         timer = timer + (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                         if ((currentState.IsConnected) && (currentState.Buttons.A == ButtonState.Pressed))
                         {                            
@@ -483,8 +483,8 @@ namespace ElementalWizard
                 case CurrentGameState.Start:
                     InitializeGame();
                     int xm, ym;
-                    xm = GetRandomInt(10, (int)ScreenWidth - 100);
-                    ym = GetRandomInt(10, (int)ScreenHeight - 100);
+                    xm = GetRandomInt(10, ScreenWidth - 100);
+                    ym = GetRandomInt(10, ScreenHeight - 100);
                     timer = timer + (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                     if (timer > 100)
                     {
@@ -661,8 +661,8 @@ namespace ElementalWizard
                 case CurrentGameState.Instructions:
                     totaltimeplayed = totaltimeplayed + gameTime.ElapsedGameTime.Milliseconds;
                     timer = timer + (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-                    x = GetRandomInt(10, (int)ScreenWidth - 100);
-                    y = GetRandomInt(10, (int)ScreenHeight - 100);
+                    x = GetRandomInt(10, ScreenWidth - 100);
+                    y = GetRandomInt(10, ScreenHeight - 100);
                     if (timer > 100)
                     {
                         timer = 0;
@@ -691,8 +691,8 @@ namespace ElementalWizard
                 case CurrentGameState.Credits:
                     totaltimeplayed = totaltimeplayed + gameTime.ElapsedGameTime.Milliseconds;
                     timer = timer + (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-                    x = GetRandomInt(10, (int)ScreenWidth - 100);
-                    y = GetRandomInt(10, (int)ScreenHeight - 100);
+                    x = GetRandomInt(10, ScreenWidth - 100);
+                    y = GetRandomInt(10, ScreenHeight - 100);
                     if (timer > 100)
                     {
                         timer = 0;
@@ -706,8 +706,8 @@ namespace ElementalWizard
                 case CurrentGameState.HighScore:
                     totaltimeplayed = totaltimeplayed + gameTime.ElapsedGameTime.Milliseconds;
                     timer = timer + (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-                    x = GetRandomInt(10, (int)ScreenWidth - 100);
-                    y = GetRandomInt(10, (int)ScreenHeight - 100);
+                    x = GetRandomInt(10, ScreenWidth - 100);
+                    y = GetRandomInt(10, ScreenHeight - 100);
                     if (timer > 100)
                     {
                         timer = 0;
@@ -754,8 +754,8 @@ namespace ElementalWizard
 
                 case CurrentGameState.Options:
                     totaltimeplayed = totaltimeplayed + gameTime.ElapsedGameTime.Milliseconds;
-                    x = GetRandomInt(10, (int)ScreenWidth - 100);
-                    y = GetRandomInt(10, (int)ScreenHeight - 100);
+                    x = GetRandomInt(10, ScreenWidth - 100);
+                    y = GetRandomInt(10, ScreenHeight - 100);
                     if ((currentState.IsConnected) && ((currentState.Buttons.B == ButtonState.Pressed && LastState.Buttons.B == ButtonState.Pressed))) ;
                     else if ((currentState.IsConnected) && (((currentState.Buttons.B == ButtonState.Pressed) && (LastState.Buttons.B != ButtonState.Pressed))))
                     {
