@@ -60,7 +60,7 @@ namespace ElementalWizard
                     Vector2 mynewpos = new Vector2((float)ballx, (float)bally);
                     currentball.Position = mynewpos;
 
-                    myEffect.Trigger(mynewpos);
+                    myEffectFire.Trigger(mynewpos);
                     currentball.Hitbox = new Rectangle((int)currentball.Position.X + 9, (int)currentball.Position.Y + 9, 55, 55);
                     count++;
                 }
@@ -376,7 +376,7 @@ namespace ElementalWizard
                             }
                             break;
                         case 2:
-                            myEffect.Trigger(new Vector2(mummy.Position.X + 48, mummy.Position.Y + 48));
+                            myEffectFire.Trigger(new Vector2(mummy.Position.X + 48, mummy.Position.Y + 48));
                             if (mummy.Weakness == 2)
                             {
                                 killbonuscounter++;
@@ -432,7 +432,7 @@ namespace ElementalWizard
             {
                 if (mummy.Hitbox.Intersects(currentball.Hitbox))
                 {
-                    myEffect.Trigger(new Vector2(mummy.Position.X + 48, mummy.Position.Y + 48));
+                    myEffectFire.Trigger(new Vector2(mummy.Position.X + 48, mummy.Position.Y + 48));
                     MonstersDead++;
                     score = score + mummy.PointValue;
                     return true;

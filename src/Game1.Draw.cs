@@ -242,7 +242,7 @@ namespace ElementalWizard
 
                     spriteBatch.End();
 
-                    myRenderer.RenderEffect(myEffect);
+                    myRenderer.RenderEffect(myEffectFire);
                     myRenderer.RenderEffect(myEffectWater);
                     myRenderer.RenderEffect(myEffectAir);
                     myRenderer.RenderEffect(myEffectSmoke);
@@ -596,7 +596,7 @@ namespace ElementalWizard
 
                         spriteBatch.End();
 
-                        myRenderer.RenderEffect(myEffect);
+                        myRenderer.RenderEffect(myEffectFire);
                         myRenderer.RenderEffect(myEffectWater);
                         myRenderer.RenderEffect(myEffectAir);
                         myRenderer.RenderEffect(myEffectSmoke);

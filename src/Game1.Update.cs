@@ -394,7 +394,7 @@ namespace ElementalWizard
 
                     if (wizardspindistance == 10)
                     {
-                        myEffect.Trigger(new Vector2(wizard.Position.X + 48, wizard.Position.Y + 48));
+                        myEffectFire.Trigger(new Vector2(wizard.Position.X + 48, wizard.Position.Y + 48));
                     }
                     if (wizardspindistance == 0)
                     {
@@ -905,7 +905,7 @@ namespace ElementalWizard
             UpdateHUD();
 
             myEffectNewLevel.Update(timeDelta);
-            myEffect.Update(timeDelta);
+            myEffectFire.Update(timeDelta);
             myEffectAir.Update(timeDelta);
             myEffectWater.Update(timeDelta);
             myEffectSmoke.Update(timeDelta);

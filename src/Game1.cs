@@ -218,7 +218,7 @@ namespace ElementalWizard
         private IAsyncResult result;
         ProjectMercury.Renderers.Renderer myRenderer;
         ProjectMercury.Renderers.Renderer[] BulletRenderer = new ProjectMercury.Renderers.Renderer[10];
-        ProjectMercury.ParticleEffect myEffect;
+        ProjectMercury.ParticleEffect myEffectFire;
         ProjectMercury.ParticleEffect myEffectAir;
         ProjectMercury.ParticleEffect myEffectWater;
         ProjectMercury.ParticleEffect myEffectSmoke;
@@ -255,7 +255,7 @@ namespace ElementalWizard
                 };
             }
             myEffectAir = new ProjectMercury.ParticleEffect();
-            myEffect = new ProjectMercury.ParticleEffect();
+            myEffectFire = new ProjectMercury.ParticleEffect();
             myEffectWater = new ProjectMercury.ParticleEffect();
             myEffectSmoke = new ProjectMercury.ParticleEffect();
             myEffectSmoke1 = new ProjectMercury.ParticleEffect();
@@ -373,9 +373,9 @@ namespace ElementalWizard
             {
                 BulletRenderer[x].LoadContent(Content);
             }
-            myEffect = Content.Load<ProjectMercury.ParticleEffect>(@"BasicExplosion").DeepCopy();
-            myEffect.LoadContent(Content);
-            myEffect.Initialise();
+            myEffectFire = Content.Load<ProjectMercury.ParticleEffect>(@"BasicExplosion").DeepCopy();
+            myEffectFire.LoadContent(Content);
+            myEffectFire.Initialise();
             myEffectAir = Content.Load<ProjectMercury.ParticleEffect>(@"airexplosion").DeepCopy();
             myEffectAir.LoadContent(Content);
             myEffectAir.Initialise();
