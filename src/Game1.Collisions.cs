@@ -500,7 +500,7 @@ namespace ElementalWizard
                 currentbullet.Hitbox = new Rectangle((int)currentbullet.Position.X, (int)currentbullet.Position.Y, 24, 24);
                 foreach (Sprite currentmummy in mummy)
                 {
-                    if (currentmummy.Alive)
+                    if (currentmummy.Alive && currentbullet.Alive)
                     {
                         if (BulletMummyCollision(currentmummy, currentbullet))
                         {

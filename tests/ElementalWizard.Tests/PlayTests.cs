@@ -52,14 +52,17 @@ namespace ElementalWizard.Tests
         public void WeaknessSpellKillsForTriplePointsAndFiveMakeACombo()
         {
             Script game = Script.NewGame();
+            int firstKills = 0;
             game.Play().NoNewMonsters().Do(() =>
             {
                 for (int i = 0; i < 5; i++)
                 {
                     game.AddMonster(game.Wizard.Position + new Vector2(200, 0), 0, 1);
                 }
-            }).Hold(Pad.RightX, short.MaxValue).WaitUntil(() => game.Get<int>("MonstersDead") == 5).Hold(Pad.RightX, 0).Run();
+            }).Hold(Pad.RightX, short.MaxValue).WaitUntil(() => (firstKills = game.Get<int>("MonstersDead")) > 0)
+                .WaitUntil(() => game.Get<int>("MonstersDead") == 5).Hold(Pad.RightX, 0).Run();
 
+            Assert.Equal(1, firstKills);
             Assert.Equal(1500, game.Get<int>("score"));
             Assert.Equal(5, game.Get<int[]>("MonsterCounter")[0]);
             Assert.Equal(1, game.Get<int>("monstercombos"));
