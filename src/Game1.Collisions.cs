@@ -258,7 +258,6 @@ namespace ElementalWizard
                         currentmummy.Position = new Vector2(0, currentmummy.Position.Y);
                     if (currentmummy.Position.Y - currentmummy.Height > ScreenHeight)
                         currentmummy.Position = new Vector2(currentmummy.Position.X, 0);
-                    timer = 0;
                     if (currentmummy.Alive && CheckWizardMonster(currentmummy))
                     {
                         lives = lives - 1;
@@ -272,6 +271,7 @@ namespace ElementalWizard
                         }
                     }
             }
+                timer = 0;
                 
                 foreach (Sprite currentmummy in mummy)
                 {

@@ -164,11 +164,12 @@ namespace ElementalWizard.Tests
         public void TwoMonstersAndTwoBreathsOnTheWizardInOneUpdateCostOneLife()
         {
             Script game = Script.NewGame();
+            List<Sprite> monsters = new List<Sprite>();
             game.Play().NoNewMonsters().Do(() =>
             {
                 for (int i = 0; i < 2; i++)
                 {
-                    game.AddMonster(game.Wizard.Position, 0, 1);
+                    monsters.Add(game.AddMonster(game.Wizard.Position, 0, 1));
                     Sprite breath = new Sprite(game.Get<Sprite>("dragonbreath").Texture);
                     breath.Position = game.Wizard.Position + new Vector2(40, 40);
                     breath.Create();
@@ -179,6 +180,7 @@ namespace ElementalWizard.Tests
 
             Assert.Equal(2, game.Get<int>("lives"));
             Assert.False(game.TimedOut);
+            Assert.All(monsters, m => Assert.True(m.TimeAlive >= 1000f));
         }
 
         [Fact]
