@@ -623,7 +623,7 @@ namespace ElementalWizard
                         float monsterscale;
                         int newvalue = GetRandomInt(0, 100);
                         if (newvalue > -1 && newvalue < 30) { newvalue = 0; monsterweak = 0; monsterscale = 1.0f; mMonsterType = MonsterType.Skeleton; }
-                        else if (newvalue > 30 && newvalue < 51)
+                        else if (newvalue > 29 && newvalue < 51)
                         {
                             if (level < 3)
                             {
@@ -661,7 +661,7 @@ namespace ElementalWizard
                         {
                             if (level < 7)
                             {
-                                newvalue = 2; monsterweak = 3; monsterscale = 1.0f; mMonsterType = MonsterType.GreenZombie;
+                                newvalue = 2; monsterweak = 2; monsterscale = 1.0f; mMonsterType = MonsterType.GreenZombie;
                             }
 
                             else
@@ -685,7 +685,7 @@ namespace ElementalWizard
                         {
                             if (level < 9)
                             {
-                                newvalue = 2; monsterweak = 3; monsterscale = 1.0f; mMonsterType = MonsterType.GreenZombie;
+                                newvalue = 2; monsterweak = 2; monsterscale = 1.0f; mMonsterType = MonsterType.GreenZombie;
                             }
 
                             else

@@ -199,7 +199,7 @@ namespace ElementalWizard.Tests
         {
             Script game = Script.NewGame();
             Sprite dragon = null;
-            game.Play().Do(() => game.Set("level", 12)).Do(() => game.Set("rnd", new HighestRandom()))
+            game.Play().Do(() => game.Set("level", 12)).Do(() => game.Set("rnd", new FixedRandom(int.MaxValue)))
                 .WaitUntil(() => game.Get<List<Sprite>>("mummy").Count == 1).NoNewMonsters()
                 .Do(() => dragon = game.Get<List<Sprite>>("mummy")[0])
                 .Do(() => dragon.Position = game.Wizard.Position + new Vector2(300, 0))
@@ -209,6 +209,24 @@ namespace ElementalWizard.Tests
             Assert.Equal(9, dragon.Type);
             Assert.Equal(9, dragon.MonsterType);
             Assert.Equal(2, game.Get<int>("lives"));
+        }
+
+        [Fact]
+        public void EachRollSpawnsItsMonsterWithTheChartsWeakness()
+        {
+            Script game = Script.NewGame();
+            Sprite redZombie = null, greenZombie = null;
+            List<Sprite> mummy = null;
+            game.Play().Do(() => mummy = game.Get<List<Sprite>>("mummy"))
+                .Do(() => { mummy.Clear(); game.Set("level", 12); game.Set("rnd", new FixedRandom(30)); })
+                .WaitUntil(() => mummy.Count > 0).Do(() => redZombie = mummy[0])
+                .Do(() => { mummy.Clear(); game.Set("level", 1); game.Set("rnd", new FixedRandom(75)); game.Set("levelmonsterscreated", 0); })
+                .WaitUntil(() => mummy.Count > 0).Do(() => greenZombie = mummy[0]).NoNewMonsters().Run();
+
+            Assert.Equal(1, redZombie.Type);
+            Assert.Equal(1, redZombie.Weakness);
+            Assert.Equal(2, greenZombie.Type);
+            Assert.Equal(2, greenZombie.Weakness);
         }
 
         [Fact]
@@ -231,12 +249,19 @@ namespace ElementalWizard.Tests
             Assert.True(game.Get<bool>("changebackground"));
         }
 
-        // Always the highest value: the rarest monster (a dragon from level 12) on the left edge.
-        private class HighestRandom : System.Random
+        // Always the same roll, kept in range: int.MaxValue gives the rarest monster (a dragon from level 12) on the left edge.
+        private class FixedRandom : System.Random
         {
+            private readonly int roll;
+
+            public FixedRandom(int roll)
+            {
+                this.roll = roll;
+            }
+
             public override int Next(int minValue, int maxValue)
             {
-                return maxValue - 1;
+                return System.Math.Clamp(roll, minValue, maxValue - 1);
             }
         }
     }
