@@ -419,7 +419,7 @@ namespace ElementalWizard
 
                             if (sprite.Position.Y > ScreenHeight / 2)
                             {
-                                float yratio = (ScreenWidth - sprite.Position.Y + 96) / ScreenWidth;
+                                float yratio = (ScreenHeight - sprite.Position.Y + 96) / ScreenHeight;
                                 if (xratio > yratio)
                                 {
                                     sprite.Position = new Vector2(ScreenWidth - 96, sprite.Position.Y);

@@ -152,10 +152,14 @@ namespace ElementalWizard.Tests
         {
             Script game = Script.NewGame();
             bool spun = false;
-            game.Play().NoNewMonsters().Do(() => game.AddMonster(game.Wizard.Position, 0, 1))
-                .WaitUntil(() => spun = game.State == "WizardDead").WaitFor("Running").Run();
+            Sprite bystander = null;
+            Vector2 pushed = Vector2.Zero;
+            game.Play().NoNewMonsters().Do(() => bystander = game.AddMonster(new Vector2(700, 650), 0, 1))
+                .Do(() => game.AddMonster(game.Wizard.Position, 0, 1))
+                .WaitUntil(() => spun = game.State == "WizardDead").Do(() => pushed = bystander.Position).WaitFor("Running").Run();
 
             Assert.True(spun);
+            Assert.Equal(1280 - 96, pushed.X);
             Assert.Equal(2, game.Get<int>("lives"));
             Assert.Equal(new Vector2(640, 360), game.Wizard.Position);
         }
