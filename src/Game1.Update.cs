@@ -679,14 +679,6 @@ namespace ElementalWizard
                     {
                         mCurrentGameState = CurrentGameState.Menu;
                     }
-
-                    for (int i = 0; i < 10; i++)
-                    {
-
-                        ParticleWaterBullet[i].Update(timeDelta);
-                        ParticleAirBullet[i].Update(timeDelta);
-                        ParticleFireBullet[i].Update(timeDelta);
-                    }
                     break;
                 case CurrentGameState.Credits:
                     totaltimeplayed = totaltimeplayed + gameTime.ElapsedGameTime.Milliseconds;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
+using ProjectMercury;
+using ProjectMercury.Emitters;
 using Xunit;
 
 namespace ElementalWizard.Tests
@@ -30,9 +32,14 @@ namespace ElementalWizard.Tests
         public void InstructionsOpenWithAAndReturnWithB()
         {
             Script game = Script.NewGame();
-            game.SignIn().Open(1).WaitFor("Instructions").Frames(2).Press(Pad.B).WaitFor("Menu").Run();
+            Particle burst = null;
+            float age = 0, aged = 0;
+            game.SignIn().Open(1).WaitFor("Instructions").Frames(2)
+                .Do(() => { burst = game.Get<ParticleEffect[]>("ParticleWaterBullet")[0].Particles[0]; age = burst.Age; })
+                .Do(() => aged = burst.Age - age).Press(Pad.B).WaitFor("Menu").Run();
 
             Assert.False(game.TimedOut);
+            Assert.Equal((float)game.Game1.TargetElapsedTime.TotalSeconds, aged, 4);
         }
 
         [Fact]
