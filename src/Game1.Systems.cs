@@ -442,7 +442,7 @@ namespace ElementalWizard
             {
                 wizard.SetFrame(4);
                 DirectionX = 0;
-                DirectionY = gamePadState.ThumbSticks.Left.Y * -1;
+                DirectionY = gamePadState.ThumbSticks.Right.Y * -1;
                 BulletPosition = new Vector2(48, 48 + 42);
             }
             if ((gamePadState.IsConnected == true) && (gamePadState.ThumbSticks.Right.X > 0) && (gamePadState.ThumbSticks.Right.Y > 0))
